@@ -1,0 +1,10 @@
+namespace LocalServer.Models.NHIS
+{
+    /// <summary>
+    /// Adds nothing beyond the shared result fields.
+    /// </summary>
+    public class NHISResult : Result
+    {
+
+    }
+}
