@@ -2,6 +2,8 @@ using System.CodeDom.Compiler;
 using System.ServiceModel;
 using System.Threading.Tasks;
 
+namespace MelnoLin.UploadSvc;
+
 [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
 [ServiceContractAttribute(Namespace = "https://eBenefits.nssi.bg/ePCWSUploadDataOnline", ConfigurationName = "ePCUploadDataOnlineSoap")]
 public interface ePCUploadDataOnlineSoap

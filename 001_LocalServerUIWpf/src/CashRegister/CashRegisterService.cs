@@ -152,7 +152,7 @@ namespace LocalServer.UI.Wpf.CashRegister
 
 				var result = new ResponseModel()
 				{
-					ResultCode = parsed.TryGetValue("ResultCode", out var resultCode) && resultCode == "OK" ? CashRegisterResultCode.OK : CashRegisterResultCode.Error,
+					ResultCode = parsed.TryGetValue("ResultCode", out var resultCode) && resultCode == "OK" ? CashRegisterResultCode.Ok : CashRegisterResultCode.Error,
 					CashRegisterNo = parsed.TryGetValue("FpNo", out var fpNo) ? fpNo : null,
 					FiscalMemoryNo = parsed.TryGetValue("FpMem", out var fpMem) ? fpMem : null,
 					BonNo = parsed.TryGetValue("FpBonNo", out var fpBonNo) ? fpBonNo : null,

@@ -119,7 +119,7 @@ namespace LocalServer.UI.Wpf.Controllers
             try
             {
                 string temporaryFile = Path.GetTempFileName();
-                File.WriteAllText(temporaryFile, options.Contents);
+                System.IO.File.WriteAllText(temporaryFile, options.Contents);
 
                 string result = Marshal.PtrToStringAnsi(PisClient.UploadElInvoiceSharpPtr(SoftwareCode,
                                                                                           options.UserId,
@@ -170,9 +170,9 @@ namespace LocalServer.UI.Wpf.Controllers
                         Message = "Грешка при изпращане"
                     });
                 }
-                if (File.Exists(temporaryFile))
+                if (System.IO.File.Exists(temporaryFile))
                 {
-                    File.Delete(temporaryFile);
+                    System.IO.File.Delete(temporaryFile);
                 }
             }
             else
@@ -185,7 +185,7 @@ namespace LocalServer.UI.Wpf.Controllers
 
             try
             {
-                File.WriteAllBytes(temporaryFile, Convert.FromBase64String(options.Contents));
+                System.IO.File.WriteAllBytes(temporaryFile, Convert.FromBase64String(options.Contents));
 
                 IntPtr resultPtr;
 
@@ -261,7 +261,7 @@ namespace LocalServer.UI.Wpf.Controllers
             }
             finally
             {
-                File.Delete(temporaryFile);
+                System.IO.File.Delete(temporaryFile);
             }
         }
 
@@ -324,7 +324,7 @@ namespace LocalServer.UI.Wpf.Controllers
         public ActionResult<PISResult> UploadPISReport([FromBody] PISOptions options)
         {
             string temporaryFile = Path.GetTempFileName();
-            File.WriteAllText(temporaryFile, options.Contents);
+            System.IO.File.WriteAllText(temporaryFile, options.Contents);
 
             string result;
             if (Settings.Default.DemoMode)
@@ -369,7 +369,7 @@ namespace LocalServer.UI.Wpf.Controllers
                 };
             }
 
-            File.Delete(temporaryFile);
+            System.IO.File.Delete(temporaryFile);
             return response;
         }
     }

@@ -1,7 +1,7 @@
 using LocalServer.Models.NSSI;
 using LocalServer.UI.Wpf.Certificate;
 using LocalServer.UI.Wpf.Properties;
-using LocalServer.UI.Wpf.Service;
+using MelnoLin.UploadSvc;
 
 using Microsoft.AspNetCore.Mvc;
 

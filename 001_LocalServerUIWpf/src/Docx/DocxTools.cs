@@ -471,7 +471,7 @@ namespace LocalServer.UI.Wpf.Docx
                 // Now, using the associated hdc (which sets the resolution), create a graphics surface to do the drawing
                 Graphics g = Graphics.FromImage(metafile);
 
-                Rectangle rc = new System.Drawing.Rectangle(0, 0, 257, 129);
+                System.Drawing.Rectangle rc = new System.Drawing.Rectangle(0, 0, 257, 129);
 
                 g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;

@@ -167,7 +167,7 @@ namespace LocalServer.UI.Wpf.Pdf
 
                 int contentEstimated = 8192;
 
-                Hashtable exc = new Hashtable();
+                var exc = new System.util.NullValueDictionary<PdfName, int>();
                 exc[PdfName.Contents] = contentEstimated * 2 + 6;
 
                 sap.PreClose(exc);
@@ -393,7 +393,7 @@ namespace LocalServer.UI.Wpf.Pdf
                 targetAnnotation.Ury = targetAnnotation.Lly + options.YStep;
             }
 
-            if (options.PageCoordinateSystem == PageCoordinateSystemEnum.BottomLeft)
+            if (options.PageCoordinateSystem == PageCoordinateSystemEnum.Bottom)
             {
                 targetAnnotation.Lly = (pageSize.Height - targetAnnotation.Lly);
                 targetAnnotation.Ury = (pageSize.Height - targetAnnotation.Ury);
@@ -571,7 +571,7 @@ namespace LocalServer.UI.Wpf.Pdf
         /// <returns></returns>
         private static PdfBookmark ReadBookmarks(PdfReader reader)
         {
-            var list = (ArrayList)SimpleBookmark.GetBookmark(reader);
+            var list = SimpleBookmark.GetBookmark(reader);
 
             if (list == null)
             {
@@ -625,7 +625,7 @@ namespace LocalServer.UI.Wpf.Pdf
                             continue;
                         }
                         PdfArray recta = (PdfArray)annotation.Get(PdfName.Rect);
-                        ArrayList rects = recta.ArrayList;
+                        IList<PdfObject> rects = recta.ArrayList;
 
                         if (rects.Count < 4)
                         {
