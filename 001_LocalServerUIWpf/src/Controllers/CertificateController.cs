@@ -204,7 +204,7 @@ namespace LocalServer.UI.Wpf.Controllers
                             {
                                 IsError = false,
                                 Thumbprint = certificate.Thumbprint,
-                                Contents = XmlTool.SignXml(data.json, certificate)
+                                Contents = JsonTool.Sign(data.json, certificate)
                             };
                         }
                     }
@@ -230,7 +230,7 @@ namespace LocalServer.UI.Wpf.Controllers
                         // Lookups by egn or eik may find no certificate. That is returned as a
                         // normal result with a message, not as a 400.
                         if (selectedCertificate == null) return new JsonResult() { Message = "Няма достъпни сертификати за това ЕГН", IsError = true };
-                        isigned = XmlTool.SignXml(data.json, selectedCertificate);
+                        isigned = JsonTool.Sign(data.json, selectedCertificate);
                     }
                     else if (!string.IsNullOrWhiteSpace(data.eik))
                     {

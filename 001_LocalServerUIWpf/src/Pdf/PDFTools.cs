@@ -393,7 +393,7 @@ namespace LocalServer.UI.Wpf.Pdf
                 targetAnnotation.Ury = targetAnnotation.Lly + options.YStep;
             }
 
-            if (options.PageCoordinateSystem == PageCoordinateSystemEnum.Bottom)
+            if (options.PageCoordinateSystem == PageCoordinateSystemEnum.Top)
             {
                 targetAnnotation.Lly = (pageSize.Height - targetAnnotation.Lly);
                 targetAnnotation.Ury = (pageSize.Height - targetAnnotation.Ury);
