@@ -4,7 +4,7 @@ namespace LocalServer.Models.CashRegister
     {
         public string? BaseBonNumber { get; set; }
         public DateTime BaseBonDateTime { get; set; }
-        public DateTime BaseBonFiscalMemoryNo { get; set; }
+        public string? BaseBonFiscalMemoryNo { get; set; }
 
         /// <summary>
         /// Sets the sign factor inherited from BonModel to -1, so a refund receipt's amounts are

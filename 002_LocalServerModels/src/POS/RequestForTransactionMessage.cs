@@ -84,55 +84,55 @@ namespace LocalServer.Models.POS
                 + $"{CashierId:00}" // 7
                 + $"{TransactionNumber.PadLeftIfNotNull(6)}" // 8
 
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{(TransactionAmount1 * m)?.ToString("0", CultureInfo.InvariantCulture)}" // 9
-                + MessageChars.FS // Separator
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
 
                 + (AmountExponent != null ? "+" + AmountExponent.PadLeftIfNotNull(1) : "+0") // 10
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{AmountCurrency.PadLeftIfNotNull(3)}" // 11
 
-                + MessageChars.FS // Separator
-                + MessageChars.FS // Separator
-                + MessageChars.FS // Separator
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
 
                 + $"{AuthorizationCode.PadLeftIfNotNull(6)}" // 12
 
-                + MessageChars.FS // Separator
-                + MessageChars.FS // Separator
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{InputLabel}" // 13
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{InsurancePolicyNumber}" // 14
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{InstallmentsNumber}" // 15
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{MinimumInputLength.PadLeftIfNotNull(2)}" // 16
                 + $"{MaximumInputLength.PadLeftIfNotNull(2)}" // 17
                 + $"{(MaskInputData != null ? ((int?)MaskInputData).PadLeftIfNotNull(1) : "")}" // 18
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{((int?)LanguageID).PadLeftIfNotNull(2)}" // 19
-                + MessageChars.FS // Separator
-                + $"{(PrintData != null ? $"1{PrintData}{MessageChars.FF}" : "")}" // 20
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
+                + $"{(PrintData != null ? $"1{PrintData}{(char)MessageChars.FF}" : "")}" // 20
+                + (char)MessageChars.FS // Separator
                 + $"{CashierID2}" // 21
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{TransactionAmount2}" // 22
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{PayservicesData}" // 23
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{TransactionActivationCode}" // 24
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{InstantPaymentReference}" // 25
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{QRCodeData}" // 26
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{((int?)SpecificProcessingFlag).PadLeftIfNotNull(2)}" // 27
-                + MessageChars.FS // Separator
+                + (char)MessageChars.FS // Separator
                 + $"{RadcomTransportationSpecificData}" // 28
-                + MessageChars.FS; // Separator
+                + (char)MessageChars.FS; // Separator
         }
 
         public string ToJson()
