@@ -81,7 +81,8 @@ namespace LocalServer.Tests
         [Fact]
         public void StringNullableEnumConverter_ReadsNamesInAnyCaseAndNull()
         {
-            Assert.Equal(PagePositionEnum.Last, JsonSerializer.Deserialize<PdfSigningOptions>("{\"PagePosition\":\"last\"}").PagePosition);
+            Assert.Equal(PagePositionEnum.First, JsonSerializer.Deserialize<PdfSigningOptions>("{\"PagePosition\":\"first\"}").PagePosition);
+            Assert.Equal(PagePositionEnum.Last, JsonSerializer.Deserialize<PdfSigningOptions>("{\"PagePosition\":\"Last\"}").PagePosition);
             Assert.Equal(PageCoordinateSystemEnum.Top, JsonSerializer.Deserialize<PdfSigningOptions>("{\"PageCoordinateSystem\":\"Top\"}").PageCoordinateSystem);
             Assert.Null(JsonSerializer.Deserialize<PdfSigningOptions>("{\"PagePosition\":null}").PagePosition);
             Assert.Contains("\"PagePosition\":\"First\"", JsonSerializer.Serialize(new PdfSigningOptions() { PagePosition = PagePositionEnum.First }));
