@@ -1,5 +1,4 @@
 using System.Security.Cryptography;
-using System.Security.Cryptography.Pkcs;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using iTextSharp.text;
@@ -108,15 +107,9 @@ namespace LocalServer.Tests
             Assert.Single(names);
             Assert.True(reader.AcroFields.SignatureCoversWholeDocument(names[0]));
 
-            // adbe.pkcs7.sha1: the signed content is the SHA-1 digest of the byte range.
-            var dictionary = reader.AcroFields.GetSignatureDictionary(names[0]);
-            var range = dictionary.GetAsArray(PdfName.Byterange).ArrayList.Select(n => ((PdfNumber)n).IntValue).ToArray();
-            var covered = signed.Skip(range[0]).Take(range[1]).Concat(signed.Skip(range[2]).Take(range[3])).ToArray();
-            var cms = new SignedCms();
-            cms.Decode(dictionary.GetAsString(PdfName.Contents).GetOriginalBytes());
-            cms.CheckSignature(true);
-            Assert.Equal(SHA1.HashData(covered), cms.ContentInfo.Content);
-            Assert.Equal(demo.Thumbprint, cms.SignerInfos[0].Certificate.Thumbprint);
+            var pkcs7 = reader.AcroFields.VerifySignature(names[0]);
+            Assert.True(pkcs7.Verify());
+            Assert.Equal(demo.RawData, pkcs7.SigningCertificate.GetEncoded());
             return reader.AcroFields.GetFieldPositions(names[0]);
         }
 

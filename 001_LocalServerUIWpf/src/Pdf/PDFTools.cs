@@ -559,6 +559,7 @@ namespace LocalServer.UI.Wpf.Pdf
             SignedCms signedCms = new SignedCms(contentInfo, detached);
             CmsSigner cmsSigner = new CmsSigner(cert);
             cmsSigner.IncludeOption = X509IncludeOption.ExcludeRoot;
+            cmsSigner.DigestAlgorithm = new Oid("1.3.14.3.2.26");
 
             signedCms.ComputeSignature(cmsSigner, false);
             return signedCms.Encode();
