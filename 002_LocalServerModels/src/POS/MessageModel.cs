@@ -9,7 +9,7 @@ namespace LocalServer.Models.POS
         ETX = 0x03,
         EOT = 0x04,
         ACK = 0x06,
-        NAK = 0x0F
+        NAK = 0x15
     }
 
     /// <summary>
