@@ -71,7 +71,7 @@ namespace LocalServer.Tests
         }
 
         [Fact]
-        public void ListDevices_ReadsTheDeviceListFromJson()
+        public void ListDevices_ReadsTheDeviceListFromJson_WithoutTheToolAnswersAnError()
         {
             var result = Controller().ListDevices().Value;
 
@@ -79,6 +79,18 @@ namespace LocalServer.Tests
             Assert.Collection(result.DeviceList,
                 d => Assert.Equal((CashRegisterDeviceType.Daisy, CashRegisterCommunicationType.ctSerial, Device, "COM1"), (d.DeviceType, d.CommunicationType, d.DeviceMemoryNumber, d.ComPort)),
                 d => Assert.Equal((CashRegisterDeviceType.Tremol, CashRegisterCommunicationType.ctTcp, "02345678", 8000), (d.DeviceType, d.CommunicationType, d.DeviceMemoryNumber, d.IpPort)));
+
+            var tool = Path.Combine(AppContext.BaseDirectory, "FpDos.exe");
+            File.Move(tool, tool + ".off");
+            try
+            {
+                var missing = Controller().ListDevices().Value;
+                Assert.Equal((CashRegisterResultCode.Error, null), (missing.ResultCode, missing.DeviceList));
+            }
+            finally
+            {
+                File.Move(tool + ".off", tool);
+            }
         }
 
         [Fact]

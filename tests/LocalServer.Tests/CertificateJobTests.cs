@@ -91,7 +91,7 @@ namespace LocalServer.Tests
             for (int page = 1; page <= pages; page++)
             {
                 if (page > 1) document.NewPage();
-                document.Add(new Paragraph("Страница " + page));
+                document.Add(new Paragraph(new Chunk("Страница " + page).SetAnchor("https://example.org/" + page)));
             }
             document.Close();
             return output.ToArray();
@@ -109,6 +109,7 @@ namespace LocalServer.Tests
 
             var pkcs7 = reader.AcroFields.VerifySignature(names[0]);
             Assert.True(pkcs7.Verify());
+            Assert.Equal("SHA256", pkcs7.GetHashAlgorithm());
             Assert.Equal(demo.RawData, pkcs7.SigningCertificate.GetEncoded());
             return reader.AcroFields.GetFieldPositions(names[0]);
         }
@@ -129,6 +130,20 @@ namespace LocalServer.Tests
 
             var invisible = SignAndCheck(new PdfSigningOptions() { IsVisible = false });
             Assert.Equal(0, invisible[3] - invisible[1]);
+        }
+
+        [Fact]
+        public void SignInternal_AddsASignatureAtTheRequestedRectangle_AndKeepsTheEarlierOne()
+        {
+            using var demo = DemoCertificate();
+            var signedOnce = PDFTools.SignDocument(CreatePdf(2), new PdfSigningOptions(), demo);
+
+            var reader = new PdfReader(PDFTools.SignInternal(signedOnce, new PdfSigningOptions() { IsVisible = true, Rectangle = "50,60,200,110" }, demo));
+            var names = reader.AcroFields.GetSignatureNames();
+
+            Assert.Equal(2, names.Count);
+            Assert.All(names, name => Assert.True(reader.AcroFields.VerifySignature(name).Verify()));
+            Assert.Equal(new float[] { 2, 50, 60, 200, 110 }, reader.AcroFields.GetFieldPositions(names.Single(reader.AcroFields.SignatureCoversWholeDocument)));
         }
     }
 }

@@ -31,8 +31,10 @@ namespace LocalServer.UI.Wpf.CashRegister
 		public ResponseModel ListDevices()
 		{
 			var result = SendCommand(null, "listDevices");
-			// Expects the device list as JSON in the response's Json field.
-			result.DeviceList = JsonSerializer.Deserialize<DeviceInfosModel>(result.Json, new JsonSerializerOptions { PropertyNameCaseInsensitive = true }).Items;
+			// Expects the device list as JSON in the response's Json field; without it the response
+			// is returned as it is.
+			if (result.Json != null)
+				result.DeviceList = JsonSerializer.Deserialize<DeviceInfosModel>(result.Json, new JsonSerializerOptions { PropertyNameCaseInsensitive = true }).Items;
 			return result;
 		}
 

@@ -17,6 +17,8 @@ namespace LocalServer.UI.Wpf.CashRegister
 
 		private string _processMessages;
 
+		private readonly object _processMessagesLock = new object();
+
 
 		public void ExecuteProcess(string exeFilename, string arguments, out string message)
 		{
@@ -48,23 +50,25 @@ namespace LocalServer.UI.Wpf.CashRegister
 			{
 				process.Kill();
 			}
+			// Waits for the output readers and the exit handler to finish.
+			process.WaitForExit();
 			process.Close();
 			message = _processMessages;
 		}
 
 		private void process_Exited(object sender, EventArgs e)
 		{
-			_processMessages += $"Process exited with code {((Process)sender)?.ExitCode}{Environment.NewLine}";
+			lock (_processMessagesLock) _processMessages += $"Process exited with code {((Process)sender)?.ExitCode}{Environment.NewLine}";
 		}
 
 		private void process_ErrorDataReceived(object sender, DataReceivedEventArgs e)
 		{
-			_processMessages += String.Format("Error: {0}", e.Data) + Environment.NewLine;
+			lock (_processMessagesLock) _processMessages += String.Format("Error: {0}", e.Data) + Environment.NewLine;
 		}
 
 		private void process_OutputDataReceived(object sender, DataReceivedEventArgs e)
 		{
-			_processMessages += String.Format("Data: {0}", e.Data) + Environment.NewLine;
+			lock (_processMessagesLock) _processMessages += String.Format("Data: {0}", e.Data) + Environment.NewLine;
 		}
 	}
 }

@@ -243,8 +243,7 @@ namespace LocalServer.UI.Wpf.Controllers
                     {
                         _logger.LogInformation("Подписване със сертификат с thumbprint " + data.thumbprint);
                         selectedCertificate = CertificateTools.FindCertificate(data.thumbprint);
-                        // Here FindCertificate's result is used without a null check. The XML
-                        // action checks it.
+                        if (selectedCertificate == null) return new JsonResult() { Message = "Няма сертификат с такъв отпечатък", IsError = true };
                         isigned = JsonTool.Sign(data.json, selectedCertificate);
                     }
 

@@ -128,6 +128,7 @@ namespace LocalServer.UI.Wpf.Controllers
                                                                                           temporaryFile,
                                                                                           "",
                                                                                           Settings.Default.DemoMode));
+                System.IO.File.Delete(temporaryFile);
 
                 if (result.ToUpper().Contains("ERROR"))
                 {
@@ -347,6 +348,7 @@ namespace LocalServer.UI.Wpf.Controllers
                                                                                        "UTF-8",
                                                                                        options.LZNumber));
             }
+            System.IO.File.Delete(temporaryFile);
 
             PISResult response;
 
@@ -369,7 +371,6 @@ namespace LocalServer.UI.Wpf.Controllers
                 };
             }
 
-            System.IO.File.Delete(temporaryFile);
             return response;
         }
     }

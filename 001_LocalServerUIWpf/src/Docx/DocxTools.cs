@@ -191,18 +191,19 @@ namespace LocalServer.UI.Wpf.Docx
             XmlDocument document = new XmlDocument();
             // Format slots are 0 signature id, 1 setup id, 2 name, 4 hash algorithm; the title in
             // slot 3 is not used by the template. The doubled braces around the provider id become
-            // single braces after formatting. Name is inserted without XML escaping, so a name
-            // containing < or & makes LoadXml throw.
-            document.LoadXml(String.Format(OfficeObjectXml, signatureID, signId, name, title, manifestHashAlgorithm));
+            // single braces after formatting. Name is XML-escaped, so a name containing < or &
+            // stays text.
+            document.LoadXml(String.Format(OfficeObjectXml, signatureID, signId, System.Security.SecurityElement.Escape(name), title, manifestHashAlgorithm));
             DataObject dataObject = new DataObject();
             dataObject.LoadXml(document.DocumentElement);
             dataObject.Id = OfficeObjectID;
             return dataObject;
         }
         /// <summary>
-        /// Recurses through internal relationship targets, adding each part once; the Contains
-        /// check both prevents duplicates and stops cycles between parts. Each relationship is
-        /// added as a selector even when its target part was already visited.
+        /// Recurses through internal relationship targets, adding each part once; a part's own
+        /// relationships are walked only while none of them is listed yet, which stops cycles
+        /// between parts. Each relationship is added as a selector even when its target part was
+        /// already visited.
         /// </summary>
         static void CreateListOfSignableItems(PackageRelationship relationship, List<Uri> PartstobeSigned, List<PackageRelationshipSelector> SignableReleationships)
         {
@@ -217,11 +218,15 @@ namespace LocalServer.UI.Wpf.Docx
                 // Next, add all the parts that this relationship and its (child) part have relationships with.
                 PackagePart part = relationship.Package.GetPart
                 (PackUriHelper.ResolvePartUri(relationship.SourceUri, relationship.TargetUri));
-                // A part reached a second time is not walked again, which ends the recursion on
-                // cyclic relationships.
+                // A part is listed once. Its own relationships are walked the first time the part
+                // is reached, even when it was listed before the walk, and not again, which ends
+                // the recursion on cyclic relationships.
                 if (!PartstobeSigned.Contains(part.Uri))
                 {
                     PartstobeSigned.Add(part.Uri);
+                }
+                if (!SignableReleationships.Exists(selector => selector.SourceUri == part.Uri))
+                {
                     foreach (PackageRelationship partrelationship in part.GetRelationships())
                     {
                         CreateListOfSignableItems(partrelationship, PartstobeSigned, SignableReleationships);
@@ -402,7 +407,7 @@ namespace LocalServer.UI.Wpf.Docx
             Paragraph paragraph1 = new Paragraph();
             Run run1 = new Run();
             paragraph1.Append(run1);
-            paragraph1.Append(drawing1);
+            run1.Append(drawing1);
 
             // Any position other than First or Last adds nothing to the body, yet the image part
             // is still created below.
@@ -448,7 +453,8 @@ namespace LocalServer.UI.Wpf.Docx
 
             // The bitmap's device context only serves as the reference for the metafile's
             // resolution; it must be released before the graphics object is disposed.
-            Graphics referenceGraphics = Graphics.FromImage(new Bitmap(257, 129));
+            Bitmap referenceBitmap = new Bitmap(257, 129);
+            Graphics referenceGraphics = Graphics.FromImage(referenceBitmap);
 
             IntPtr hdc = referenceGraphics.GetHdc();
             using (MemoryStream stream = new MemoryStream())
@@ -464,6 +470,7 @@ namespace LocalServer.UI.Wpf.Docx
                     // held when the metafile cannot be made.
                     referenceGraphics.ReleaseHdc(hdc);
                     referenceGraphics.Dispose();
+                    referenceBitmap.Dispose();
 
                     return null;
                 }
@@ -503,6 +510,13 @@ namespace LocalServer.UI.Wpf.Docx
                 referenceGraphics.ReleaseHdc(hdc);
                 g.Dispose();
                 referenceGraphics.Dispose();
+                referenceBitmap.Dispose();
+                pen.Dispose();
+                transPen.Dispose();
+                fontX.Dispose();
+                font2.Dispose();
+                brush.Dispose();
+                metafile.Dispose();
 
                 return stream.ToArray();
             }

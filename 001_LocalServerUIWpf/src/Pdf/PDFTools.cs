@@ -79,7 +79,7 @@ namespace LocalServer.UI.Wpf.Pdf
                 PdfReader reader = new PdfReader(pdf);
 
 
-                PdfStamper st = PdfStamper.CreateSignature(reader, signedMemoryStream, '\0');
+                PdfStamper st = PdfStamper.CreateSignature(reader, signedMemoryStream, '\0', null, true);
                 PdfSignatureAppearance sap = st.SignatureAppearance;
                 sap.SetCrypto(pk, new[] { chain }, null, PdfSignatureAppearance.WincerSigned);
                 sap.Reason = options.Reason;
@@ -97,11 +97,13 @@ namespace LocalServer.UI.Wpf.Pdf
                         rectangle = new iTextSharp.text.Rectangle(Convert.ToInt32(pars[0]), Convert.ToInt32(pars[1]), Convert.ToInt32(pars[2]), Convert.ToInt32(pars[3]));
                 }
 
+                var position = options.PagePosition == PagePositionEnum.First ? 1 : options.PagePosition == PagePositionEnum.Last ? reader.NumberOfPages : reader.NumberOfPages;
+
                 for (int page = 1; page <= reader.NumberOfPages; page++)
                 {
                     PdfArray annotArray = reader.GetPageN(page).GetAsArray(PdfName.Annots);
 
-                    if (annotArray != null)
+                    if (annotArray != null && options.Rectangle == null && page == position)
                     {
                         foreach (var a in annotArray.ArrayList)
                         {
@@ -120,8 +122,6 @@ namespace LocalServer.UI.Wpf.Pdf
                     }
                 }
 
-
-                var position = options.PagePosition == PagePositionEnum.First ? 1 : options.PagePosition == PagePositionEnum.Last ? reader.NumberOfPages : reader.NumberOfPages;
                 if (options.IsVisible)
                     sap.SetVisibleSignature(rectangle, position, null);
 
@@ -157,7 +157,7 @@ namespace LocalServer.UI.Wpf.Pdf
 
                 sap.SetCrypto(null, chain, null, PdfSignatureAppearance.WincerSigned);
 
-                PdfSignature dic = new PdfSignature(PdfName.AdobePpkms, PdfName.AdbePkcs7Sha1);
+                PdfSignature dic = new PdfSignature(PdfName.AdobePpkms, PdfName.AdbePkcs7Detached);
                 dic.Date = new PdfDate(sap.SignDate);
                 dic.Name = cert.Subject;
                 dic.Reason = sap.Reason;
@@ -172,18 +172,17 @@ namespace LocalServer.UI.Wpf.Pdf
 
                 sap.PreClose(exc);
 
-                HashAlgorithm sha = new SHA1CryptoServiceProvider();
+                MemoryStream range = new MemoryStream();
                 Stream s = sap.RangeStream;
                 byte[] buff = new byte[8192];
                 int read;
 
                 while ((read = s.Read(buff, 0, 8192)) > 0)
                 {
-                    sha.TransformBlock(buff, 0, read, buff, 0);
+                    range.Write(buff, 0, read);
                 }
-                sha.TransformFinalBlock(buff, 0, 0);
 
-                var encPkcs = SignMsg(sha.Hash, cert, false);
+                var encPkcs = SignMsg(range.ToArray(), cert, true);
 
                 byte[] paddedSig = new byte[contentEstimated + 2];
 
@@ -475,7 +474,7 @@ namespace LocalServer.UI.Wpf.Pdf
                 Rectangle r = new Rectangle(llx, lly, urx, ury);
 
                 // Skip if specified signature place collides with any existing widget annotation
-                if (RectanglesOverlap(widgetAnnotations, annot))
+                if (RectanglesOverlap(widgetAnnotations, new PdfAnnotationModel { Llx = llx, Lly = lly, Urx = urx, Ury = ury }))
                 {
                     continue;
                 }
@@ -559,7 +558,7 @@ namespace LocalServer.UI.Wpf.Pdf
             SignedCms signedCms = new SignedCms(contentInfo, detached);
             CmsSigner cmsSigner = new CmsSigner(cert);
             cmsSigner.IncludeOption = X509IncludeOption.ExcludeRoot;
-            cmsSigner.DigestAlgorithm = new Oid("1.3.14.3.2.26");
+            cmsSigner.DigestAlgorithm = new Oid("2.16.840.1.101.3.4.2.1");
 
             signedCms.ComputeSignature(cmsSigner, false);
             return signedCms.Encode();
