@@ -102,7 +102,7 @@ namespace LocalServer.Tests
         public void Nhis_GetTokenThenSendXml_WithoutTokenIsAnError()
         {
             Settings.Default.DemoMode = true;
-            var controller = new NHISController(NullLogger<NHIFController>.Instance);
+            var controller = new NHISController(NullLogger<NHISController>.Instance);
             var token = controller.GetToken().Value;
 
             Assert.False(token.IsError);

@@ -54,7 +54,7 @@ namespace LocalServer.Models.Pdf
                 }
 
                 PageStrSplit = Page.Split(" ", StringSplitOptions.RemoveEmptyEntries);
-                return (PageStrSplit);
+                return PageStrSplit;
             }
         }
 
@@ -62,13 +62,13 @@ namespace LocalServer.Models.Pdf
         {
             get
             {
-                var pageArys = GetPageStrSplit;
+                var pageParts = GetPageStrSplit;
 
-                if (pageArys == null || pageArys.Length < 1)
+                if (pageParts == null || pageParts.Length < 1)
                     return 0;
 
                 // A missing or non-numeric first token yields 0.
-                if (Int32.TryParse(pageArys[0], out int page))
+                if (Int32.TryParse(pageParts[0], out int page))
                 {
                     return page;
                 }
@@ -83,14 +83,14 @@ namespace LocalServer.Models.Pdf
         {
             get
             {
-                var pageArys = GetPageStrSplit;
+                var pageParts = GetPageStrSplit;
 
-                if (pageArys == null || pageArys.Length < 3)
+                if (pageParts == null || pageParts.Length < 3)
                     return 0;
 
                 // TryParse uses the current culture, so "72.5" may fail under a comma-decimal
                 // culture and give 0.
-                if (Single.TryParse(pageArys[2], out float llx))
+                if (Single.TryParse(pageParts[2], out float llx))
                 {
                     return llx;
                 }
@@ -105,12 +105,12 @@ namespace LocalServer.Models.Pdf
         {
             get
             {
-                var pageArys = GetPageStrSplit;
+                var pageParts = GetPageStrSplit;
 
-                if (pageArys == null || pageArys.Length < 4)
+                if (pageParts == null || pageParts.Length < 4)
                     return 0;
 
-                if (Single.TryParse(pageArys[3], out float lly))
+                if (Single.TryParse(pageParts[3], out float lly))
                 {
                     return lly;
                 }

@@ -16,26 +16,26 @@ namespace LocalServer.UI.Wpf.Certificate
         /// </summary>
         public static X509Certificate2 FindCertificate(string thumbprint)
         {
-            X509Store mystore = new X509Store("MY", StoreLocation.CurrentUser);
+            X509Store store = new X509Store("MY", StoreLocation.CurrentUser);
             // OpenExistingOnly makes Open throw when the store is absent instead of creating it.
-            mystore.Open(OpenFlags.OpenExistingOnly);
+            store.Open(OpenFlags.OpenExistingOnly);
 
             // validOnly is false, so only the NotBefore/NotAfter window at local time is checked,
             // not the chain.
-            var tempcert = mystore.Certificates.Find(X509FindType.FindByTimeValid, DateTime.Now, false);
-            X509Certificate2 fndCert = null;
-            foreach (X509Certificate2 item in tempcert)
+            var validCertificates = store.Certificates.Find(X509FindType.FindByTimeValid, DateTime.Now, false);
+            X509Certificate2 foundCertificate = null;
+            foreach (X509Certificate2 item in validCertificates)
             {
                 // The loop does not stop at the first match, so the last matching certificate
                 // wins.
                 if (item.Thumbprint == thumbprint)
                 {
-                    fndCert = item;
+                    foundCertificate = item;
                 }
 
             }
-            mystore.Close();
-            return fndCert;
+            store.Close();
+            return foundCertificate;
         }
 
         /// <summary>
@@ -44,22 +44,22 @@ namespace LocalServer.UI.Wpf.Certificate
         /// </summary>
         public static X509Certificate2 FindCertificateByEgn(string egn)
         {
-            X509Store mystore = new X509Store("MY", StoreLocation.CurrentUser);
-            mystore.Open(OpenFlags.OpenExistingOnly);
+            X509Store store = new X509Store("MY", StoreLocation.CurrentUser);
+            store.Open(OpenFlags.OpenExistingOnly);
 
-            var tempcert = mystore.Certificates.Find(X509FindType.FindByTimeValid, DateTime.Now, false);
-            X509Certificate2 fndCert = null;
-            foreach (X509Certificate2 item in tempcert)
+            var validCertificates = store.Certificates.Find(X509FindType.FindByTimeValid, DateTime.Now, false);
+            X509Certificate2 foundCertificate = null;
+            foreach (X509Certificate2 item in validCertificates)
             {
                 var tempEgn = DigitalSignatureParser.DecodeCert(item).HolderEGN;
                 if (tempEgn == egn)
                 {
-                    fndCert = item;
+                    foundCertificate = item;
                 }
 
             }
-            mystore.Close();
-            return fndCert;
+            store.Close();
+            return foundCertificate;
         }
 
         /// <summary>

@@ -16,18 +16,18 @@ public class BaseApiController : ControllerBase
 
     protected bool IsOperationConfirmed(string confirmationText)
     {
-        bool OperationConfirmed = true; //assume default value based on setting
+        bool operationConfirmed = true; //assume default value based on setting
 
-        if (Settings.Default.ShowConfirmationDialog == true)
+        if (Settings.Default.ShowConfirmationDialog)
         {
             Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() =>
             {
-                ConfirmationWindow cvm = new ConfirmationWindow(confirmationText);
-                OperationConfirmed = cvm.ShowDialog() == true;
+                ConfirmationWindow confirmationWindow = new ConfirmationWindow(confirmationText);
+                operationConfirmed = confirmationWindow.ShowDialog() == true;
             }
             ));
         }
 
-        return OperationConfirmed;
+        return operationConfirmed;
     }
 }

@@ -213,7 +213,7 @@ namespace LocalServer.UI.Wpf.Controllers
                     // replace it, because the first one covers the case where all three selectors
                     // are empty.
                     X509Certificate2 selectedCertificate = new X509Certificate2();
-                    string isigned = null;
+                    string signedContents = null;
                     // Selector priority: no thumbprint, egn or eik means the dialog opens.
                     // Otherwise egn wins over eik, and eik wins over thumbprint, so a request that
                     // carries both an egn and a thumbprint is signed by egn.
@@ -221,7 +221,7 @@ namespace LocalServer.UI.Wpf.Controllers
                     {
                         _logger.LogInformation("Подписване с избор на сертификат");
                         selectedCertificate = CertificateTools.SelectCertificate();
-                        isigned = JsonTool.Sign(data.json, selectedCertificate);
+                        signedContents = JsonTool.Sign(data.json, selectedCertificate);
                     }
                     else if (!string.IsNullOrWhiteSpace(data.egn))
                     {
@@ -230,30 +230,30 @@ namespace LocalServer.UI.Wpf.Controllers
                         // Lookups by egn or eik may find no certificate. That is returned as a
                         // normal result with a message, not as a 400.
                         if (selectedCertificate == null) return new JsonResult() { Message = "Няма достъпни сертификати за това ЕГН", IsError = true };
-                        isigned = JsonTool.Sign(data.json, selectedCertificate);
+                        signedContents = JsonTool.Sign(data.json, selectedCertificate);
                     }
                     else if (!string.IsNullOrWhiteSpace(data.eik))
                     {
                         _logger.LogInformation("Подписване с избор на сертификат по ЕИК " + data.eik);
                         selectedCertificate = CertificateTools.SelectCertificateByEIK(data.eik);
                         if (selectedCertificate == null) return new JsonResult() { Message = "Няма достъпни сертификати за това ЕИК", IsError = true };
-                        isigned = JsonTool.Sign(data.json, selectedCertificate);
+                        signedContents = JsonTool.Sign(data.json, selectedCertificate);
                     }
                     else if (!string.IsNullOrWhiteSpace(data.thumbprint))
                     {
                         _logger.LogInformation("Подписване със сертификат с thumbprint " + data.thumbprint);
                         selectedCertificate = CertificateTools.FindCertificate(data.thumbprint);
                         if (selectedCertificate == null) return new JsonResult() { Message = "Няма сертификат с такъв отпечатък", IsError = true };
-                        isigned = JsonTool.Sign(data.json, selectedCertificate);
+                        signedContents = JsonTool.Sign(data.json, selectedCertificate);
                     }
 
                     // IsError depends only on whether signing produced text. Thumbprint reports
                     // the certificate chosen by the branch above.
                     return new JsonResult()
                     {
-                        IsError = isigned == null,
+                        IsError = signedContents == null,
                         Thumbprint = selectedCertificate.Thumbprint,
-                        Contents = isigned
+                        Contents = signedContents
                     };
                 }
                 else
@@ -307,7 +307,7 @@ namespace LocalServer.UI.Wpf.Controllers
                     // Same initial value and the same selector priority as SignJson: dialog, then
                     // egn, then eik, then thumbprint.
                     X509Certificate2 selectedCertificate = new X509Certificate2();
-                    string isigned = null;
+                    string signedContents = null;
                     if (string.IsNullOrWhiteSpace(data.thumbprint) && string.IsNullOrWhiteSpace(data.egn) && string.IsNullOrWhiteSpace(data.eik))
                     {
                         _logger.LogInformation("Подписване с избор на сертификат");
@@ -324,7 +324,7 @@ namespace LocalServer.UI.Wpf.Controllers
 
                             };
                         }
-                        isigned = XmlTool.SignXml(data.xml, selectedCertificate);
+                        signedContents = XmlTool.SignXml(data.xml, selectedCertificate);
                     }
                     else if (!string.IsNullOrWhiteSpace(data.egn))
                     {
@@ -340,7 +340,7 @@ namespace LocalServer.UI.Wpf.Controllers
                             };
                         }
 
-                        isigned = XmlTool.SignXml(data.xml, selectedCertificate);
+                        signedContents = XmlTool.SignXml(data.xml, selectedCertificate);
                     }
                     else if (!string.IsNullOrWhiteSpace(data.eik))
                     {
@@ -356,7 +356,7 @@ namespace LocalServer.UI.Wpf.Controllers
                             };
                         }
 
-                        isigned = XmlTool.SignXml(data.xml, selectedCertificate);
+                        signedContents = XmlTool.SignXml(data.xml, selectedCertificate);
                     }
                     else if (!string.IsNullOrWhiteSpace(data.thumbprint))
                     {
@@ -371,16 +371,16 @@ namespace LocalServer.UI.Wpf.Controllers
                                 IsError = true
                             };
                         }
-                        isigned = XmlTool.SignXml(data.xml, selectedCertificate);
+                        signedContents = XmlTool.SignXml(data.xml, selectedCertificate);
                     }
 
                     // Result codes used by this controller: 1 means no certificate, 2 means an
                     // exception while signing, 100 means the user declined.
                     return new XmlResult()
                     {
-                        IsError = isigned == null,
+                        IsError = signedContents == null,
                         Thumbprint = selectedCertificate.Thumbprint,
-                        Contents = isigned
+                        Contents = signedContents
                     };
                 }
                 else
@@ -416,8 +416,7 @@ namespace LocalServer.UI.Wpf.Controllers
             {
                 // Only the XML text is used from XmlData. The thumbprint, egn and eik fields play
                 // no part in verification.
-                var result = XmlTool.VerifyXmlString(data.xml);
-                return result;
+                return XmlTool.VerifyXmlString(data.xml);
             }
             catch (Exception ex)
             {

@@ -12,7 +12,7 @@ namespace LocalServer.UI.Wpf.Controllers
 {
     public class NHISController : BaseApiController
     {
-        public NHISController(Microsoft.Extensions.Logging.ILogger<NHIFController> logger)
+        public NHISController(Microsoft.Extensions.Logging.ILogger<NHISController> logger)
         {
             _logger = logger;
         }
@@ -36,7 +36,7 @@ namespace LocalServer.UI.Wpf.Controllers
             catch (Exception x)
             {
                 _logger.LogError(x, "Грешка при извличане на token");
-                return (ActionResult)BadRequest(new TokenResult()
+                return BadRequest(new TokenResult()
                 {
                     IsError = true,
                     Message = x.Message
@@ -65,7 +65,7 @@ namespace LocalServer.UI.Wpf.Controllers
             catch (Exception x)
             {
                 _logger.LogError(x, "Грешка при извличане на token");
-                return (ActionResult)BadRequest(new NHISResult()
+                return BadRequest(new NHISResult()
                 {
                     IsError = true,
                     Message = x.Message

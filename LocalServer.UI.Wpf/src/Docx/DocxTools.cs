@@ -72,9 +72,9 @@ namespace LocalServer.UI.Wpf.Docx
                     PackageDigitalSignatureManager dsm = new PackageDigitalSignatureManager(package);
                     // Passing false makes verification stop at the first failing signature instead
                     // of checking every one.
-                    var verfifyResult = dsm.VerifySignatures(false);
+                    var verifyResult = dsm.VerifySignatures(false);
                     package.Flush();
-                    return verfifyResult;
+                    return verifyResult;
                 }
             }
         }
@@ -85,7 +85,7 @@ namespace LocalServer.UI.Wpf.Docx
         public static byte[] Sign(byte[] docx, DocxSigningOptions options, X509Certificate2 cert = null)
         {
             cert ??= CertificateTools.SelectCertificate();
-            string SetupId = "{311F00D9-D299-4B83-8345-A4624ABC0180}";
+            string setupId = "{311F00D9-D299-4B83-8345-A4624ABC0180}";
             using (MemoryStream stream = new MemoryStream())
             {
                 stream.Write(docx, 0, docx.Length);
@@ -97,7 +97,7 @@ namespace LocalServer.UI.Wpf.Docx
                     // The setup id returned here is the same GUID written on the signature line
                     // shape, so the SetupID in the signature's office object links this signature
                     // to that visible line; the value assigned above is always overwritten.
-                    SetupId = DocxTools.AddSignature(document, options);
+                    setupId = AddSignature(document, options);
                     
                     document.Close();
                 }
@@ -108,7 +108,7 @@ namespace LocalServer.UI.Wpf.Docx
                 // signing before this would leave the new parts unsigned or changed after signing.
                 using (Package package = Package.Open(stream, FileMode.Open, System.IO.FileAccess.ReadWrite))
                 {
-                    SignAllParts(package, cert, SetupId, options.Name, options.Title);
+                    SignAllParts(package, cert, setupId, options.Name, options.Title);
                     package.Flush();
                 }
 
@@ -138,38 +138,36 @@ namespace LocalServer.UI.Wpf.Docx
             // Determine what to sign - in this application we sign all eligible parts
             // of the package plus the package's origin-relationship-part-relationship and
             // signature-origin part-relationship part.
-            List<Uri> PartsToBeSigned = new List<Uri>();
+            List<Uri> partsToBeSigned = new List<Uri>();
 
             foreach (PackagePart part in package.GetParts())
             {
-                PartsToBeSigned.Add(part.Uri);
+                partsToBeSigned.Add(part.Uri);
             }
 
             // add /_rels/.rels('s .rels)
-            PartsToBeSigned.Add(PackUriHelper.GetRelationshipPartUri(dsm.SignatureOrigin));
+            partsToBeSigned.Add(PackUriHelper.GetRelationshipPartUri(dsm.SignatureOrigin));
 
             // Add the signature origin part
-            PartsToBeSigned.Add(dsm.SignatureOrigin);
+            partsToBeSigned.Add(dsm.SignatureOrigin);
             // Add the package-relationship part  /_rels/.rels
-            PartsToBeSigned.Add(PackUriHelper.GetRelationshipPartUri(new Uri(@"/", UriKind.RelativeOrAbsolute)));
+            partsToBeSigned.Add(PackUriHelper.GetRelationshipPartUri(new Uri(@"/", UriKind.RelativeOrAbsolute)));
 
 
             // Create a list of signable package relationships, that is, the relationships to be signed
-            List<PackageRelationshipSelector> SignableRelationshipsList = new List<PackageRelationshipSelector>();
+            List<PackageRelationshipSelector> signableRelationships = new List<PackageRelationshipSelector>();
             // Only relationships of the officeDocument type are walked from the package root, so
             // relationships of other root types are not added as signable relationships.
             foreach (PackageRelationship relationship in package.GetRelationshipsByType(RT_OfficeDocument))
             {
-                CreateListOfSignableItems(relationship, PartsToBeSigned, SignableRelationshipsList);
+                CreateListOfSignableItems(relationship, partsToBeSigned, signableRelationships);
             }
 
             // to make things easier, sign the hash in the office object as SHA1
-            var manifestHash = ManifestHashAlgorithm;
-
             // The office object carries the SignatureInfoV1 details; its SignatureProperty targets
             // the signature element by SignatureID, and the reference below points at the object
             // by OfficeObjectID, so both ids must match the values passed to Sign.
-            DataObject officeObject = CreateOfficeObject(SignatureID, manifestHash, signatureGuid, name, title);
+            DataObject officeObject = CreateOfficeObject(SignatureID, ManifestHashAlgorithm, signatureGuid, name, title);
             // create a new reference to point to it and include the manifest hash in it
             Reference reference = new Reference("#" + OfficeObjectID);
 
@@ -177,7 +175,7 @@ namespace LocalServer.UI.Wpf.Docx
             {
                 // Any signing failure is written to the console and then rethrown unchanged, so
                 // callers still see the original exception.
-                dsm.Sign(PartsToBeSigned, cert, SignableRelationshipsList, SignatureID, new[] { officeObject }, new[] { reference });
+                dsm.Sign(partsToBeSigned, cert, signableRelationships, SignatureID, new[] { officeObject }, new[] { reference });
             }
 
             catch (Exception ex)
@@ -205,12 +203,12 @@ namespace LocalServer.UI.Wpf.Docx
         /// between parts. Each relationship is added as a selector even when its target part was
         /// already visited.
         /// </summary>
-        static void CreateListOfSignableItems(PackageRelationship relationship, List<Uri> PartstobeSigned, List<PackageRelationshipSelector> SignableReleationships)
+        static void CreateListOfSignableItems(PackageRelationship relationship, List<Uri> partsToBeSigned, List<PackageRelationshipSelector> signableRelationships)
         {
             // Add the specified relationship to the list of signable-relationships
             PackageRelationshipSelector prs = new PackageRelationshipSelector(relationship.SourceUri,
             PackageRelationshipSelectorType.Id, relationship.Id);
-            SignableReleationships.Add(prs);
+            signableRelationships.Add(prs);
 
             // If the relationship is external there are no additional parts to process.
             if (relationship.TargetMode == System.IO.Packaging.TargetMode.Internal)
@@ -221,15 +219,15 @@ namespace LocalServer.UI.Wpf.Docx
                 // A part is listed once. Its own relationships are walked the first time the part
                 // is reached, even when it was listed before the walk, and not again, which ends
                 // the recursion on cyclic relationships.
-                if (!PartstobeSigned.Contains(part.Uri))
+                if (!partsToBeSigned.Contains(part.Uri))
                 {
-                    PartstobeSigned.Add(part.Uri);
+                    partsToBeSigned.Add(part.Uri);
                 }
-                if (!SignableReleationships.Exists(selector => selector.SourceUri == part.Uri))
+                if (!signableRelationships.Exists(selector => selector.SourceUri == part.Uri))
                 {
                     foreach (PackageRelationship partrelationship in part.GetRelationships())
                     {
-                        CreateListOfSignableItems(partrelationship, PartstobeSigned, SignableReleationships);
+                        CreateListOfSignableItems(partrelationship, partsToBeSigned, signableRelationships);
                     }
                 }
             }
@@ -401,8 +399,6 @@ namespace LocalServer.UI.Wpf.Docx
 
             drawing1.Append(shapeType1);
             drawing1.Append(shape1);
-
-            document.MainDocumentPart.Document.Descendants<SdtElement>();
 
             Paragraph paragraph1 = new Paragraph();
             Run run1 = new Run();
