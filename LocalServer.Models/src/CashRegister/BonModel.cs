@@ -53,7 +53,7 @@ namespace LocalServer.Models.CashRegister
 
         private string GetFooter()
         {
-            return $"FiscalBonEnd";
+            return "FiscalBonEnd";
         }
 
         public override string ToString()

@@ -43,8 +43,7 @@ namespace LocalServer.Models.POS
         /// </summary>
         public void Parse(byte[] message)
         {
-            var byteMessages = message.Split(0x1c);
-            var dataElements = byteMessages.ToArray();
+            var dataElements = message.Split((byte)MessageChars.FS).ToArray();
 
             // Element 0 needs at least 36 ASCII characters; e.g. offset 24 holds ddMMyyHHmmss as
             // 150324093000.

@@ -45,12 +45,12 @@ namespace LocalServer.UI.Wpf.CashRegister
 
 		public ResponseModel CancelBon(string deviceMemoryNumber)
 		{
-			return SendData(deviceMemoryNumber, $"FiscalBonCancel");
+			return SendData(deviceMemoryNumber, "FiscalBonCancel");
 		}
 
 		public ResponseModel SetDateTime(string deviceMemoryNumber)
 		{
-			return SendData(deviceMemoryNumber, $"DateTimeSet");
+			return SendData(deviceMemoryNumber, "DateTimeSet");
 		}
 
 		public ResponseModel ReportPeriodShort(BonPeriodModel model)
@@ -187,8 +187,7 @@ namespace LocalServer.UI.Wpf.CashRegister
 			string inputArg = !String.IsNullOrWhiteSpace(infilename) ? $" -writeBon -input:\"{infilename}\"" : "";
 			string addArgs = !String.IsNullOrWhiteSpace(addArguments) ? $" {addArguments}" : null;
 			// File names contain a space, hence the quotes: -output:"...\Bon\... output.txt".
-			string args = $"{fiscalNoArg}{inputArg} -output:\"{outfilename}\"{addArgs}";
-			return args;
+			return $"{fiscalNoArg}{inputArg} -output:\"{outfilename}\"{addArgs}";
 		}
 
 		private static string SanitizeArgument(string value)

@@ -15,8 +15,7 @@ namespace LocalServer.UI.Wpf.Certificate
         /// </summary>
         public static string Sign(string json, X509Certificate2 cert)
         {
-            var jwt = Jose.JWT.Encode(json, cert.GetRSAPrivateKey(), JwsAlgorithm.RS256);
-            return jwt;
+            return JWT.Encode(json, cert.GetRSAPrivateKey(), JwsAlgorithm.RS256);
         }
 	}
         public class SignJsonResult

@@ -104,7 +104,7 @@ namespace LocalServer.UI.Wpf.Controllers
             catch (Exception x)
             {
                 _logger.LogError(x, "Грешка при извличане на месечните известия");
-                return (ActionResult)BadRequest(x.Message);
+                return BadRequest(x.Message);
             }
         }
 
@@ -145,7 +145,7 @@ namespace LocalServer.UI.Wpf.Controllers
             catch (Exception x)
             {
                 _logger.LogError(x, "Грешка при изпращане на електронна фактура");
-                return (ActionResult)BadRequest(x.Message);
+                return BadRequest(x.Message);
             }
         }
 
@@ -164,7 +164,7 @@ namespace LocalServer.UI.Wpf.Controllers
                 temporaryFile = Path.GetFullPath(Path.Combine(tempPath, options.FileName + ".pdf"));
                 if (!temporaryFile.StartsWith(tempPath, StringComparison.OrdinalIgnoreCase))
                 {
-                    return (ActionResult)BadRequest(new FinancialReportResult()
+                    return BadRequest(new FinancialReportResult()
                     {
                         AdditionalInformation = "Невалидно име на файл",
                         IsError = true,
@@ -237,7 +237,7 @@ namespace LocalServer.UI.Wpf.Controllers
                 {
                     result = new FinancialReportResult()
                     {
-                        AdditionalInformation = Marshal.PtrToStringAnsi(resultPtr),
+                        AdditionalInformation = postResult,
                         IsError = true,
                         Message = "Грешка при изпращане"
                     };
@@ -246,7 +246,7 @@ namespace LocalServer.UI.Wpf.Controllers
                 {
                     result = new FinancialReportResult()
                     {
-                        AdditionalInformation = Marshal.PtrToStringAnsi(resultPtr),
+                        AdditionalInformation = postResult,
                         IsError = false,
                         Message = "Документът е изпратен успешно"
                     };
@@ -258,7 +258,7 @@ namespace LocalServer.UI.Wpf.Controllers
             {
                 _logger.LogError(x, "Грешка при изпращане на финансов отчет");
                 result = new FinancialReportResult() { AdditionalInformation = x.Message, IsError = true, Message = "Грешка при изпращане" };
-                return (ActionResult)BadRequest(result);
+                return BadRequest(result);
             }
             finally
             {

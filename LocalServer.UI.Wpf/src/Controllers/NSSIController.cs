@@ -46,8 +46,7 @@ namespace LocalServer.UI.Wpf.Controllers
 
                 try
                 {
-                    BasicHttpBinding myBinding;
-                    myBinding = new BasicHttpBinding();
+                    BasicHttpBinding myBinding = new BasicHttpBinding();
                     myBinding.Security.Mode = BasicHttpSecurityMode.Transport;
                     myBinding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Certificate;
                     myBinding.Security.Message.ClientCredentialType = BasicHttpMessageCredentialType.Certificate;
@@ -71,7 +70,7 @@ namespace LocalServer.UI.Wpf.Controllers
             catch (Exception x)
             {
                 _logger.LogError(x, "Грешка при изпращане на болничен лист");
-                return (ActionResult)BadRequest(x.Message);
+                return BadRequest(x.Message);
             }
         }
 
@@ -99,8 +98,7 @@ namespace LocalServer.UI.Wpf.Controllers
 
                 try
                 {
-                    BasicHttpBinding myBinding;
-                    myBinding = new BasicHttpBinding();
+                    BasicHttpBinding myBinding = new BasicHttpBinding();
                     myBinding.Security.Mode = BasicHttpSecurityMode.Transport;
                     myBinding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Certificate;
                     myBinding.Security.Message.ClientCredentialType = BasicHttpMessageCredentialType.Certificate;
@@ -124,7 +122,7 @@ namespace LocalServer.UI.Wpf.Controllers
             catch (Exception x)
             {
                 _logger.LogError(x, "Грешка при проверка на болничен лист");
-                return (ActionResult)BadRequest(x.Message);
+                return BadRequest(x.Message);
             }
         }
     }

@@ -65,15 +65,15 @@ namespace LocalServer.UI.Wpf.Pdf
         public static byte[] SignInternal(byte[] pdf, PdfSigningOptions options, X509Certificate2 cert = null)
         {
 
-            X509Certificate2 _selectedCertificate = cert;
+            X509Certificate2 selectedCertificate = cert;
             if (cert == null)
-                _selectedCertificate = CertificateTools.SelectCertificate();
+                selectedCertificate = CertificateTools.SelectCertificate();
 
 
             using (MemoryStream signedMemoryStream = new MemoryStream())
             {
-                var pk = DotNetUtilities.GetKeyPair(_selectedCertificate.PrivateKey).Private;
-                var chain = DotNetUtilities.FromX509Certificate(_selectedCertificate);
+                var pk = DotNetUtilities.GetKeyPair(selectedCertificate.PrivateKey).Private;
+                var chain = DotNetUtilities.FromX509Certificate(selectedCertificate);
 
 
                 PdfReader reader = new PdfReader(pdf);
@@ -87,8 +87,8 @@ namespace LocalServer.UI.Wpf.Pdf
                 sap.Contact = options.Contact;
                 sap.SignDate = DateTime.Now;
 
-                var width = reader.GetPageSizeWithRotation(reader.NumberOfPages);
-                var rectangle = new iTextSharp.text.Rectangle(0 + 10, 0 + 10, Math.Min(width.Width / 3, 250), Math.Max(width.Width / 5, 110));
+                var pageSize = reader.GetPageSizeWithRotation(reader.NumberOfPages);
+                var rectangle = new iTextSharp.text.Rectangle(10, 10, Math.Min(pageSize.Width / 3, 250), Math.Max(pageSize.Width / 5, 110));
 
                 if (options.Rectangle != null)
                 {
@@ -97,7 +97,7 @@ namespace LocalServer.UI.Wpf.Pdf
                         rectangle = new iTextSharp.text.Rectangle(Convert.ToInt32(pars[0]), Convert.ToInt32(pars[1]), Convert.ToInt32(pars[2]), Convert.ToInt32(pars[3]));
                 }
 
-                var position = options.PagePosition == PagePositionEnum.First ? 1 : options.PagePosition == PagePositionEnum.Last ? reader.NumberOfPages : reader.NumberOfPages;
+                var position = options.PagePosition == PagePositionEnum.First ? 1 : reader.NumberOfPages;
 
                 for (int page = 1; page <= reader.NumberOfPages; page++)
                 {
@@ -108,15 +108,10 @@ namespace LocalServer.UI.Wpf.Pdf
                         foreach (var a in annotArray.ArrayList)
                         {
                             // Get the annot as a dictionary
-                            PdfDictionary annot = (PdfDictionary)PdfReader.GetPdfObject((PdfObject)a);
-                            PdfString contents = annot.GetAsString(PdfName.Contents);
+                            PdfDictionary annot = (PdfDictionary)PdfReader.GetPdfObject(a);
+                            var rects = ((PdfArray)annot.Get(PdfName.Rect)).ArrayList;
 
-
-                            var recta = annot.Get(PdfName.Rect);
-                            var ar = ((PdfArray)recta);
-                            var arl = ar.ArrayList;
-
-                            rectangle = new iTextSharp.text.Rectangle((arl[0] as PdfNumber).FloatValue, (arl[1] as PdfNumber).FloatValue, (arl[2] as PdfNumber).FloatValue, (arl[3] as PdfNumber).FloatValue);
+                            rectangle = new iTextSharp.text.Rectangle((rects[0] as PdfNumber).FloatValue, (rects[1] as PdfNumber).FloatValue, (rects[2] as PdfNumber).FloatValue, (rects[3] as PdfNumber).FloatValue);
 
                         }
                     }
@@ -144,8 +139,6 @@ namespace LocalServer.UI.Wpf.Pdf
             using (MemoryStream memoryStream = new MemoryStream())
             {
                 var reader = new PdfReader(pdfData);
-                var x = reader.AcroFields;
-                var signatureNames = x.GetSignatureNames();
 
                 PdfStamper stamper = PdfStamper.CreateSignature(reader, memoryStream, '\0', null, true);
 
@@ -616,7 +609,7 @@ namespace LocalServer.UI.Wpf.Pdf
 
                 foreach (var a in annotationsArray.ArrayList)
                 {
-                    PdfDictionary annotation = (PdfDictionary)PdfReader.GetPdfObject((PdfObject)a);
+                    PdfDictionary annotation = (PdfDictionary)PdfReader.GetPdfObject(a);
 
                     foreach (PdfName annotationKey in annotation.Keys)
                     {
