@@ -44,9 +44,7 @@ namespace LocalServer.UI.Wpf.Controllers
 
                 if (Settings.Default.DemoMode)
                 {
-                    Assembly a = this.GetType().Assembly;
-
-                    using (Stream stream = a.GetManifestResourceStream("LocalServer.UI.Wpf.Data.notification.txt"))
+                    using (Stream stream = this.GetType().Assembly.GetManifestResourceStream("LocalServer.UI.Wpf.Data.notification.txt"))
                     using (StreamReader sr = new StreamReader(stream, Encoding.UTF8))
                     {
                         notificationList = sr.ReadToEnd();
@@ -80,7 +78,7 @@ namespace LocalServer.UI.Wpf.Controllers
                 {
                     var values = item.Split(new string[] { "\t" }, StringSplitOptions.None);
 
-                    MonthlyNotification n = new MonthlyNotification()
+                    MonthlyNotification notification = new MonthlyNotification()
                     {
                         FileId = values[1], // file_id
                         TaxDate = values[3], // tax_date
@@ -94,7 +92,7 @@ namespace LocalServer.UI.Wpf.Controllers
                         Activity = values[18]  // activity
                     };
 
-                    notifications.Add(n);
+                    notifications.Add(notification);
                 }
 
 

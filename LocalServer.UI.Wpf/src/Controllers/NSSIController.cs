@@ -35,9 +35,7 @@ namespace LocalServer.UI.Wpf.Controllers
             {
                 if (Settings.Default.DemoMode)
                 {
-                    Assembly a = this.GetType().Assembly;
-
-                    using (Stream stream = a.GetManifestResourceStream("LocalServer.UI.Wpf.Data.nssi_result_all_ok_izdavane.xml"))
+                    using (Stream stream = this.GetType().Assembly.GetManifestResourceStream("LocalServer.UI.Wpf.Data.nssi_result_all_ok_izdavane.xml"))
                     using (StreamReader sr = new StreamReader(stream, Encoding.UTF8))
                     {
                         return new SickLeaveResult() { Contents = sr.ReadToEnd(), IsError = false };
@@ -87,9 +85,7 @@ namespace LocalServer.UI.Wpf.Controllers
             {
                 if (Settings.Default.DemoMode)
                 {
-                    Assembly a = this.GetType().Assembly;
-
-                    using (Stream stream = a.GetManifestResourceStream("LocalServer.UI.Wpf.Data.result_ok_notok_izdavane.xml"))
+                    using (Stream stream = this.GetType().Assembly.GetManifestResourceStream("LocalServer.UI.Wpf.Data.result_ok_notok_izdavane.xml"))
                     using (StreamReader sr = new StreamReader(stream, Encoding.UTF8))
                     {
                         return new SickLeaveResult() { Contents = sr.ReadToEnd(), IsError = false };
